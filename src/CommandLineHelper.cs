@@ -45,10 +45,9 @@ namespace XtuCLI
                 
 
 
-                // Every command needs at least two tokens. A lone "-h" or "help" therefore lands
-                // in the else branch and returns int.MaxValue without printing anything. With two
-                // or more tokens those cases fall through and do nothing either.
-                if (argStrings.Count() > 1)
+                // A lone token is admitted, so "-h", "-help" and "help" show the usage; each
+                // command checks its own token count. No arguments at all return int.MaxValue.
+                if (argStrings.Count() > 0)
                 {
                     // The switch lowercases only the command token. Value tokens such as the -s
                     // argument are compared as given.
@@ -197,8 +196,9 @@ namespace XtuCLI
 
                             break;
                         case "-h":
-                            break;
+                        case "-help":
                         case "help":
+                            DisplayHelpOptions();
                             break;
 
                     }

@@ -65,5 +65,14 @@ namespace XtuCLI.Tests
             Assert.Contains(Usage, run.Output);
             Assert.Contains(Usage, run.File("Help.txt"));
         }
+
+        [Fact]
+        public void HelpAloneShowsTheUsage()
+        {
+            CommandLine run = CommandLine.Run("-h");
+            Assert.Contains(Usage, run.Output);
+            Assert.Contains(Usage, run.File("Help.txt"));
+            Assert.Equal(0, run.ResultCode);
+        }
     }
 }
