@@ -10,12 +10,18 @@ namespace XtuCLI
         [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "AttachConsole")]
         public static extern bool AttachConsole(int processId);
         /// <summary>
-        /// All work runs inside the CommandLineHelper constructor, and the code it sets through the
-        /// ref parameter becomes the process exit code.
+        /// Without arguments the window opens, and the application ends with its last window. With
+        /// arguments all work runs inside the CommandLineHelper constructor, and the code it sets
+        /// through the ref parameter becomes the process exit code.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            if (e.Args.Length == 0)
+            {
+                new MainWindow().Show();
+                return;
+            }
             int resultcode = 0;
             // Attaching to the parent console lets this WPF process print to the command window it
             // was started from. The return value is ignored, so when there is no parent console

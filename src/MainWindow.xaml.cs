@@ -80,6 +80,8 @@ namespace XtuCLI
             // Subscribed before monitoring starts. Results may arrive off the UI thread, which is
             // why CaptureBenchResults goes through the Dispatcher.
             benchLib.BenchmarkfullRunCompleted += CaptureBenchResults;
+            benchLib.BenchmarkRunStarted += OnBenchControlStart;
+            benchLib.BenchmarkRunFailed += OnBenchmarkingRunningFail;
             monitor = new MonitorInfo();
             // A successful start sets SampleAppCommon.IsMonitorStarted, which RunBenchmark_Click
             // requires. If the start throws, the flag stays unset and the Run button only shows an

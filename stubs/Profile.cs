@@ -33,9 +33,12 @@ namespace Intel.Overclocking.SDK.Profile
 
         private readonly List<XtuTuningProfile> profiles = new List<XtuTuningProfile>();
 
+        /// <summary>
+        /// A new list each call, so that a window bound to the last one sees the change.
+        /// </summary>
         public List<XtuTuningProfile> GetAvailableProfiles()
         {
-            return profiles;
+            return profiles.ToList();
         }
 
         /// <summary>

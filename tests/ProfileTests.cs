@@ -22,6 +22,7 @@ namespace XtuCLI.Tests
             TuningInfo tuning = new TuningInfo();
 
             Assert.Equal(ImportState.Imported, profiles.AddProfile(path));
+            Assert.Contains(profiles.GetAvailableProfiles(), p => p.ProfileName == "fast.xtu");
             Assert.True(profiles.ProposeProfile(Path.GetFileName(path)) && tuning.ApplyProposedChanges());
             Assert.Equal(45m, tuning.GetClientTuningControl(29).ActiveValue);
             Assert.Equal(150.5m, tuning.GetClientTuningControl(48).ActiveValue);
