@@ -67,12 +67,13 @@ namespace XtuCLI.Tests
         }
 
         [Fact]
-        public void HelpAloneShowsTheUsage()
+        public void HelpShowsTheUsageAloneOrWithAnotherToken()
         {
             CommandLine run = CommandLine.Run("-h");
             Assert.Contains(Usage, run.Output);
             Assert.Contains(Usage, run.File("Help.txt"));
             Assert.Equal(0, run.ResultCode);
+            Assert.Contains(Usage, CommandLine.Run("help", "all").Output);
         }
     }
 }

@@ -423,10 +423,12 @@ namespace XtuCLI.ViewModel
             try
             {
                 ClientTuningControl tcontrol = SelectedTuneControl;
+                decimal tuneValue;
                 // The value is the TuneValueBox text passed as CommandParameter and converted with
-                // the current culture. If the tune is rejected, the box is reset to the control's
-                // active value, read through the id stored when the control was selected.
-                if (!tuningInfo.Tune(tcontrol.Id, Convert.ToDecimal(value), false))
+                // the current culture. If it does not convert or the tune is rejected, the box is
+                // reset to the control's active value, read through the id stored when the control
+                // was selected.
+                if (!decimal.TryParse(Convert.ToString(value), out tuneValue) || !tuningInfo.Tune(tcontrol.Id, tuneValue, false))
                 {
                     SelectedTuneControlValue = tuningInfo.GetClientTuningControl(selectedTuneControlId).ActiveValue;
                 }
