@@ -55,7 +55,7 @@ namespace XtuCLI
         /// Stays zero unless registration ran on a system reporting AoAc.
         /// UnRegisterFromModernStandbyNotification checks this before unregistering.
         /// </summary>
-        private nint _ModernStandyNotify = IntPtr.Zero;
+        private IntPtr _ModernStandyNotify = IntPtr.Zero;
         static Guid GUID_CONSOLE_DISPLAY_STATE = new Guid(0x6fe69556, 0x704a, 0x47a0, 0x8f, 0x24, 0xc2, 0x8d, 0x93, 0x6f, 0xda, 0x47);
 
 
