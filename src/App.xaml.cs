@@ -27,7 +27,7 @@ namespace XtuCLI
             // was started from. The return value is ignored, so when there is no parent console
             // the Console writes simply go nowhere.
             AttachConsole(-1);
-            CommandLineHelper commandline = new CommandLineHelper(e.Args, ref resultcode);
+            new CommandLineHelper(e.Args, ref resultcode);
             // Shutdown passes resultcode on as the exit code: 0 on success, int.MaxValue on
             // failure, or a scaled control value for -lsw.
             Shutdown(resultcode);

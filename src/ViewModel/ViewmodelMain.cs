@@ -108,15 +108,14 @@ namespace XtuCLI.ViewModel
             get { return selectedTuneControl; }
             set
             {
-                ClientTuningControl tcontrol = value;
                 selectedTuneControl = value;
                 // Selecting a control refreshes the value, id, range and units from it before the
                 // selection itself is announced.
-                SelectedTuneControlValue = tcontrol.ActiveValue;
-                SelectedTuneControlId = tcontrol.Id;
-                SelectedTuneControlMin = tcontrol.GetMinPossibleValue();
-                SelectedTuneControlMax = tcontrol.GetMaxPossibleValue();
-                SelectedTuneControlUnits = tcontrol.Units;
+                SelectedTuneControlValue = value.ActiveValue;
+                SelectedTuneControlId = value.Id;
+                SelectedTuneControlMin = value.GetMinPossibleValue();
+                SelectedTuneControlMax = value.GetMaxPossibleValue();
+                SelectedTuneControlUnits = value.Units;
                 RaisePropertyChanged("SelectedTuneControl");
             }
         }
@@ -195,19 +194,18 @@ namespace XtuCLI.ViewModel
             {
                 try
                 {
-                    ClientMonitor monitor = value;
-                    selectedMonitor = monitor;
+                    selectedMonitor = value;
                     // A null selection updates only the selection; value, id and range keep the
                     // previous monitor's figures.
-                    if (monitor != null)
+                    if (value != null)
                     {
-                        SelectedUnit = monitor.Units;
+                        SelectedUnit = value.Units;
                         // The value and unit are joined with a space, so a value of 45 with unit
                         // "C" reads "45 C".
-                        SelectedMonitorValue = monitor.Value + " " + SelectedUnit;
-                        SelectedMonitorControlId = monitor.Id;
-                        SelectedMonitorControlMin = monitor.Minimum;
-                        SelectedMonitorControlMax = monitor.Maximum;
+                        SelectedMonitorValue = value.Value + " " + SelectedUnit;
+                        SelectedMonitorControlId = value.Id;
+                        SelectedMonitorControlMin = value.Minimum;
+                        SelectedMonitorControlMax = value.Maximum;
                     }
                     RaisePropertyChanged("SelectedMonitor");
                 }
@@ -363,7 +361,7 @@ namespace XtuCLI.ViewModel
                 // Only null is rejected here; an empty path is still passed to AddProfile.
                 if (ImportProfileFilePath != null)
                 {
-                    Intel.Overclocking.SDK.Profile.ImportState result = profileInfo.AddProfile(ImportProfileFilePath.ToString());
+                    Intel.Overclocking.SDK.Profile.ImportState result = profileInfo.AddProfile(ImportProfileFilePath);
                     if (result == Intel.Overclocking.SDK.Profile.ImportState.Imported)
                     {
                         EnableApplyButton = Visibility.Visible;
@@ -382,7 +380,7 @@ namespace XtuCLI.ViewModel
             {
                 // The profile is proposed by file name alone, so "C:\p\a.xtu" becomes "a.xtu". The
                 // && means changes are applied only if the proposal succeeded.
-                if (profileInfo.ProposeProfile(Path.GetFileName(ImportProfileFilePath.ToString())) && tuningInfo.ApplyProposedChanges())
+                if (profileInfo.ProposeProfile(Path.GetFileName(ImportProfileFilePath)) && tuningInfo.ApplyProposedChanges())
                 {
                     EnableApplyButton = Visibility.Hidden;
                     EnableImportButton = Visibility.Visible;
@@ -422,13 +420,12 @@ namespace XtuCLI.ViewModel
         {
             try
             {
-                ClientTuningControl tcontrol = SelectedTuneControl;
                 decimal tuneValue;
                 // The value is the TuneValueBox text passed as CommandParameter and converted with
                 // the current culture. If it does not convert or the tune is rejected, the box is
                 // reset to the control's active value, read through the id stored when the control
                 // was selected.
-                if (!decimal.TryParse(Convert.ToString(value), out tuneValue) || !tuningInfo.Tune(tcontrol.Id, tuneValue, false))
+                if (!decimal.TryParse(Convert.ToString(value), out tuneValue) || !tuningInfo.Tune(SelectedTuneControl.Id, tuneValue, false))
                 {
                     SelectedTuneControlValue = tuningInfo.GetClientTuningControl(selectedTuneControlId).ActiveValue;
                 }
