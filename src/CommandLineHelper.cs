@@ -500,14 +500,14 @@ namespace XtuCLI
                 {
                     writer.WriteStartDocument();
                     writer.WriteStartElement("MonitorInfo");
-                    foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor tc in MonitorLibrary.GetAvailableMonitors())
+                    foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor monitor in MonitorLibrary.GetAvailableMonitors())
                     {
                         writer.WriteStartElement("Monitor");
-                        writer.WriteElementString("ID", tc.Id.ToString());
-                        writer.WriteElementString("Name", tc.Name);
+                        writer.WriteElementString("ID", monitor.Id.ToString());
+                        writer.WriteElementString("Name", monitor.Name);
                         // In XML the value and units are separated by a space. The text output
                         // below joins them directly, as in "1200MHz".
-                        writer.WriteElementString("Data", MonitorLibrary.GetMonitorValue(tc.Id) + " " + tc.Units);
+                        writer.WriteElementString("Data", MonitorLibrary.GetMonitorValue(monitor.Id) + " " + monitor.Units);
                         writer.WriteEndElement();
 
                     }
@@ -526,12 +526,12 @@ namespace XtuCLI
                     MonitorInfo MonitorLibrary = new MonitorInfo();
                     // Monitors are listed once, and each value is read when its row is written.
                     List<Intel.Overclocking.SDK.Monitoring.ClientMonitor> monitorInfo = MonitorLibrary.GetAvailableMonitors();
-                    foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor tc in monitorInfo)
+                    foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor monitor in monitorInfo)
                     {
                         // GetMonitorValue is called separately for the console and for the file,
                         // so the two can show different readings of a changing sensor.
-                        Console.WriteLine("{0,-12} {1,-30} {2,-4}", tc.Id, tc.Name, MonitorLibrary.GetMonitorValue(tc.Id) + tc.Units);
-                        outputFile.WriteLine("{0,-12} {1,-30} {2,-4}", tc.Id, tc.Name, MonitorLibrary.GetMonitorValue(tc.Id) + tc.Units);
+                        Console.WriteLine("{0,-12} {1,-30} {2,-4}", monitor.Id, monitor.Name, MonitorLibrary.GetMonitorValue(monitor.Id) + monitor.Units);
+                        outputFile.WriteLine("{0,-12} {1,-30} {2,-4}", monitor.Id, monitor.Name, MonitorLibrary.GetMonitorValue(monitor.Id) + monitor.Units);
                     }
                 }
             }
@@ -547,13 +547,13 @@ namespace XtuCLI
             MonitorInfo MonitorLibrary = new MonitorInfo();
             using (StreamWriter outputFile = new StreamWriter(@"C:\XTU_xmlFiles\Monitor" + monitorId + ".txt"))
             {
-                foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor tc in MonitorLibrary.GetAvailableMonitors().Where(tc => tc.Id == Convert.ToUInt32(monitorId)))
+                foreach (Intel.Overclocking.SDK.Monitoring.ClientMonitor monitor in MonitorLibrary.GetAvailableMonitors().Where(monitor => monitor.Id == Convert.ToUInt32(monitorId)))
                 {
                     Console.WriteLine();
                     Console.WriteLine("{0,-12} {1,-30} {2,-4}\n", id, name, unit);
-                    Console.WriteLine("{0,-12} {1,-30} {2,-4}\n", tc.Id, tc.Name, MonitorLibrary.GetMonitorValue(tc.Id) + tc.Units);
+                    Console.WriteLine("{0,-12} {1,-30} {2,-4}\n", monitor.Id, monitor.Name, MonitorLibrary.GetMonitorValue(monitor.Id) + monitor.Units);
                     outputFile.WriteLine("{0,-12} {1,-30} {2,-4}\n", id, name, unit);
-                    outputFile.WriteLine("{0,-12} {1,-30} {2,-4}\n", tc.Id, tc.Name, MonitorLibrary.GetMonitorValue(tc.Id) + tc.Units);
+                    outputFile.WriteLine("{0,-12} {1,-30} {2,-4}\n", monitor.Id, monitor.Name, MonitorLibrary.GetMonitorValue(monitor.Id) + monitor.Units);
                     // Returning on the first match ensures "Invalid Id" below is written only when
                     // no monitor has the requested id. Duplicate ids would print just once.
                     return;

@@ -177,16 +177,16 @@ namespace XtuCLI
             openFileDialog1.InitialDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Intel XTU Profiles");
 
             // If ShowDialog throws, this stays None and the else branch clears the path.
-            System.Windows.Forms.DialogResult p = System.Windows.Forms.DialogResult.None;
+            System.Windows.Forms.DialogResult dialogResult = System.Windows.Forms.DialogResult.None;
             try
             {
-                p = openFileDialog1.ShowDialog();
+                dialogResult = openFileDialog1.ShowDialog();
             }
             catch (Exception anyException)
             {
             }
 
-            if (p == System.Windows.Forms.DialogResult.OK || p == System.Windows.Forms.DialogResult.Yes)
+            if (dialogResult == System.Windows.Forms.DialogResult.OK || dialogResult == System.Windows.Forms.DialogResult.Yes)
             {
                 // Read the files
                 foreach (String file in openFileDialog1.FileNames)
@@ -283,11 +283,11 @@ namespace XtuCLI
                 {
                     Console.WriteLine("This System supports Modern Standby. Registering for Modern Standby entry and exit notifications");
                     WindowInteropHelper wih = new WindowInteropHelper(Application.Current.MainWindow);
-                    IntPtr m_PWindowHandle = wih.EnsureHandle();
+                    IntPtr windowHandle = wih.EnsureHandle();
                     // The handle returned here is what UnRegisterFromModernStandbyNotification
                     // later releases.
-                    _ModernStandyNotify = wrapper.RegisterPowerSettingNotification(m_PWindowHandle, ref GUID_CONSOLE_DISPLAY_STATE, NativeMethods.DEVICE_NOTIFY_WINDOW_HANDLE);
-                    HwndSource targetSource = HwndSource.FromHwnd(m_PWindowHandle);
+                    _ModernStandyNotify = wrapper.RegisterPowerSettingNotification(windowHandle, ref GUID_CONSOLE_DISPLAY_STATE, NativeMethods.DEVICE_NOTIFY_WINDOW_HANDLE);
+                    HwndSource targetSource = HwndSource.FromHwnd(windowHandle);
                     targetSource.AddHook(ModernStandbyCallback);
                 }
             }
